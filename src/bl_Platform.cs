@@ -28,6 +28,7 @@ public class bl_Platform : MonoBehaviour
         PlatformManager = FindObjectOfType<bl_PlatformManager>();
         // Requires the platform to have a parent carrying bl_PlatformLine.
         PlatformLine = transform.parent.GetComponent<bl_PlatformLine>();
+        m_Mat = GetComponent<Renderer>().material;
         Pointer = bl_PlatformPointer.Instance;
         ScoreManager = bl_ScoreManager.Instance;
     }
@@ -91,7 +92,8 @@ public class bl_Platform : MonoBehaviour
         // Zeroes local z so the player sits on the platform's line before scoring.
         t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, 0);
         t.GetComponent<Rigidbody>().velocity = Vector3.zero;
-        int point = CalculatePointByCenter(t.transform.localPosition);
+        // The player's place in the same space as this platform's localPosition, so the distance is in units.
+        int point = CalculatePointByCenter(m_Transform.localPosition + Vector3.Scale(m_Transform.localScale, t.localPosition));
         bl_UIManager.Instance.SetText(t , point);
         PlayerInside = true;
         StartCoroutine(DownEffect());
@@ -111,6 +113,7 @@ public class bl_Platform : MonoBehaviour
     public void ReInsert()
     {
         CurrentColor = PlatformManager.GetColor;
+        m_Mat.color = CurrentColor;
         m_Transform.localScale = new Vector3(Random.Range(PlatformManager.PlatformSizeRange.x, PlatformManager.PlatformSizeRange.y), DefaulScale.y, DefaulScale.z);
         CanMove = true;
     }
