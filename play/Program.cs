@@ -20,11 +20,11 @@ while ((line = Console.ReadLine()) != null)
     {
         switch (word[0])
         {
-            case "wait": Run((int)Math.Round(float.Parse(word[1], CultureInfo.InvariantCulture) * 60)); break;
+            case "wait": Run((int)Math.Round(Number(word[1]) * 60)); break;
             case "space": Input.keysDown.Add(KeyCode.Space); Run(1); break;
             case "click": Input.mouseButtonsDown.Add(0); Run(1); break;
             case "touch":
-                Input.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(float.Parse(word[1], CultureInfo.InvariantCulture), float.Parse(word[2], CultureInfo.InvariantCulture)) });
+                Input.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(Number(word[1]), Number(word[2])) });
                 Run(1);
                 break;
             case "language": Object.FindObjectOfType<UIResolver>().LanguageButton(); Run(1); break;
@@ -43,11 +43,13 @@ while ((line = Console.ReadLine()) != null)
     }
     catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
     {
-        Console.WriteLine("expected a number: " + line);
+        Console.WriteLine("missing or bad argument: " + line);
         continue;
     }
     Show();
 }
+
+static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
 static void Run(int frames)
 {
