@@ -8,7 +8,7 @@ public class bl_Platform : MonoBehaviour
     private Transform m_Transform;
     bl_PlatformLine PlatformLine;
     bl_PlatformManager PlatformManager;
-    Vector3 DefaulScale;
+    Vector3 DefaultScale;
     [HideInInspector]
     public bool CanMove;
     bool PlayerInside = false;
@@ -24,7 +24,7 @@ public class bl_Platform : MonoBehaviour
     void Awake()
     {
         m_Transform = transform;
-        DefaulScale = m_Transform.localScale;
+        DefaultScale = m_Transform.localScale;
         PlatformManager = FindObjectOfType<bl_PlatformManager>();
         // Requires the platform to have a parent carrying bl_PlatformLine.
         PlatformLine = transform.parent.GetComponent<bl_PlatformLine>();
@@ -114,7 +114,7 @@ public class bl_Platform : MonoBehaviour
     {
         CurrentColor = PlatformManager.GetColor;
         m_Mat.color = CurrentColor;
-        m_Transform.localScale = new Vector3(Random.Range(PlatformManager.PlatformSizeRange.x, PlatformManager.PlatformSizeRange.y), DefaulScale.y, DefaulScale.z);
+        m_Transform.localScale = new Vector3(Random.Range(PlatformManager.PlatformSizeRange.x, PlatformManager.PlatformSizeRange.y), DefaultScale.y, DefaultScale.z);
         CanMove = true;
     }
     IEnumerator DownEffect()

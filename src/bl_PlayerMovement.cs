@@ -25,10 +25,10 @@ public class bl_PlayerMovement : MonoBehaviour
     void Update()
     {
         if (m_Rigid == null || bl_Tutorial.isTutorial) { return; }
-        InputControll();
+        InputControl();
     }
 
-    void InputControll()
+    void InputControl()
     {
         // Jumps are accepted only when the body is nearly at rest, which blocks mid-air jumps.
         if (m_Rigid.velocity.magnitude > 0.1f) return;
