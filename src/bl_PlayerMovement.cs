@@ -44,12 +44,12 @@ public class bl_PlayerMovement : MonoBehaviour
         }
     }
 
-    float rate;
+    float nextTouchTime;
     void MobileInput()
     {
         // 0.2 s cooldown: a held touch stays Stationary or Moved every frame and would otherwise
         // jump repeatedly.
-        if (Time.time < rate) return;
+        if (Time.time < nextTouchTime) return;
 
         for (var i = 0; i < Input.touchCount; ++i)
         {
@@ -63,7 +63,7 @@ public class bl_PlayerMovement : MonoBehaviour
                 if (touch.position.y <= middle)
                 {
                     Jump();
-                    rate = Time.time + 0.2f;
+                    nextTouchTime = Time.time + 0.2f;
                     break;
                 }
             }
