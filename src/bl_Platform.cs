@@ -164,8 +164,7 @@ public class bl_Platform : MonoBehaviour
             {
                 if (m_Transform == null)
                     m_Transform = transform;
-                GameObject c = new GameObject("Platform");
-                MoveObject = c.transform;
+                MoveObject = new GameObject("Platform").transform;
                 MoveObject.parent = m_Transform.parent;
                 MoveObject.localPosition = m_Transform.localPosition;
                 MoveObject.localScale = m_Transform.localScale;

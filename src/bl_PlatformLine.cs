@@ -72,16 +72,13 @@ public class bl_PlatformLine : MonoBehaviour
     {
         // Puts the platform at the same starting edge that OrderPlatforms gives the first slot of
         // this side.
-        float platformPosition = 0;
         if (m_Side == PlatformLineSide.Right)
         {
-            platformPosition = PlatformManager.PlatformLineRange.x;
-            p.Transform.localPosition = new Vector3(platformPosition, 0, 0);
+            p.Transform.localPosition = new Vector3(PlatformManager.PlatformLineRange.x, 0, 0);
         }
         else
         {
-            platformPosition = PlatformManager.PlatformLineRange.y;
-            p.Transform.localPosition = new Vector3(platformPosition, 0, 0);
+            p.Transform.localPosition = new Vector3(PlatformManager.PlatformLineRange.y, 0, 0);
         }
 
         p.ReInsert();
